@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AnimationCharacter : MonoBehaviour
 {
-    private Animator animator;
+    private static Animator animator;
     
     private void Awake()
     {
@@ -12,11 +12,11 @@ public class AnimationCharacter : MonoBehaviour
 
     public static void Idle()
     {
-        
+        if (animator != null) animator.Play("Idle");
     }
 
     public static void Run()
     {
-        
+        if (animator != null) animator.Play("Run");
     }
 }

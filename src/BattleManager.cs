@@ -319,6 +319,7 @@ public class BattleManager : MonoBehaviour {
     }
 
     private void MoveCharcter () {
+        AnimationCharacter.Run();
         StartCoroutine(WaitBattle());
     }
 
