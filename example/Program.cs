@@ -19,6 +19,8 @@ public static class Program
         }
         PlayerPrefs.file = "prefs.txt";
         PlayerPrefs.Load();
+        // A fixed seed makes each run of the same commands repeatable.
+        UnityEngine.Random.InitState(1);
         Screens.Load(args[0], args.Length > 1 ? int.Parse(args[1]) : 1);
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -209,7 +209,7 @@ public static class Screens
 
         b.objBattleUI = Off(Obj(r, "BattleUI"));
         Transform ui = b.objBattleUI.transform;
-        Button(ui, "EndTurn", b, "ClickEndTurnButton", typeof(ButtonSound));
+        Button(ui, "EndTurn", b, "ClickEndTurnButton", typeof(ButtonSound), typeof(UI2DSprite), typeof(ButtonPress));
         Button(ui, "ViewCurr", b, "ClickDeckView");
         Button(ui, "ViewDeck", b, "ClickDeckView1");
         Button(ui, "ViewThrow", b, "ClickDeckView2");
@@ -303,10 +303,11 @@ public static class Screens
     {
         Transform r = root.transform;
         DeckManager d = root.AddComponent<DeckManager>();
+        root.AddComponent<ChangeBGM>().listBGM = SoundManager.bgm.Story2;
         d.trnPage = Obj(r, "Page").transform;
         for (int i = 0; i < 8; i++)
         {
-            Transform slot = Add<UI2DSprite>(d.trnPage, i.ToString(), typeof(ControlDeck), typeof(ButtonSound)).transform;
+            Transform slot = Add<UI2DSprite>(d.trnPage, i.ToString(), typeof(ControlDeck)).transform;
             Image(slot, "Icon");
             Label(slot, "Info");
             Label(slot, "Count");

@@ -574,8 +574,9 @@ public class BattleManager : MonoBehaviour {
                     StateCard _stateCard = trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard>();
                     _stateCard.numCard = _set[i];
                     // Card ids of 200 and up mark burned cards. The flag is set and 200 is removed
-                    // before lookup, so 203 reads as card 3 burned. isBurn is never reset to
-                    // false, so a reused slot keeps the flag from an earlier card.
+                    // before lookup, so 203 reads as card 3 burned. The flag is cleared first,
+                    // since slots are reused.
+                    _stateCard.isBurn = false;
                     if (_stateCard.numCard >= 200) {
                         _stateCard.isBurn = true;
                         _stateCard.numCard -= 200;
@@ -628,6 +629,7 @@ public class BattleManager : MonoBehaviour {
                 for (int i = _set.Count; i < (_set.Count + StateCharacter.character.usedCard.Count); i++) {
                     StateCard _stateCard = trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard> ();
                     _stateCard.numCard = StateCharacter.character.usedCard[i - _set.Count];
+                    _stateCard.isBurn = false;
                     if (_stateCard.numCard >= 200) {
                         _stateCard.isBurn = true;
                         _stateCard.numCard -= 200;
@@ -679,6 +681,7 @@ public class BattleManager : MonoBehaviour {
                     for (int i = 0; i < StateCharacter.character.currCard.Count; i++) {
                         StateCard _stateCard = trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard>();
                         _stateCard.numCard = StateCharacter.character.currCard[i];
+                        _stateCard.isBurn = false;
                         if (_stateCard.numCard >= 200) {
                             _stateCard.isBurn = true;
                             _stateCard.numCard -= 200;
@@ -733,6 +736,7 @@ public class BattleManager : MonoBehaviour {
                     for (int i = 0; i < _set.Count; i++) {
                         StateCard _stateCard = trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard>();
                         _stateCard.numCard = _set[i];
+                        _stateCard.isBurn = false;
                         if (_stateCard.numCard >= 200) {
                             _stateCard.isBurn = true;
                             _stateCard.numCard -= 200;
@@ -781,6 +785,7 @@ public class BattleManager : MonoBehaviour {
                 for (int i = 0; i < StateCharacter.character.usedCard.Count; i++) {
                     StateCard _stateCard = trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard>();
                     _stateCard.numCard = StateCharacter.character.usedCard[i];
+                    _stateCard.isBurn = false;
                     if(_stateCard.numCard >= 200) {
                         _stateCard.isBurn = true;
                         _stateCard.numCard -= 200;
@@ -833,6 +838,7 @@ public class BattleManager : MonoBehaviour {
                     if (StateCharacter.character.trnCards.GetChild(i).gameObject.activeInHierarchy) {
                         StateCard _stateCard = trnViewCard.GetChild(1).GetChild(i).GetComponent<StateCard>();
                         _stateCard.numCard = StateCharacter.character.trnCards.GetChild(i).GetComponent<StateCard> ().numCard;
+                        _stateCard.isBurn = false;
                         if (_stateCard.numCard >= 200) {
                             _stateCard.isBurn = true;
                             _stateCard.numCard -= 200;
@@ -916,6 +922,7 @@ public class BattleManager : MonoBehaviour {
                     {
                         StateCard _stateCard = StateCharacter.character.trnCards.GetChild(i).GetComponent<StateCard>();
                         _stateCard.numCard = ButtonClick.currentObj.GetComponent<StateCard>().numCard;
+                        _stateCard.isBurn = false;
                         if (_stateCard.numCard >= 200)
                         {
                             _stateCard.isBurn = true;
