@@ -158,7 +158,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void BlueCardsAreRefusedFromTurnElevenAndAllCostCardsSpendEverything()
+    public void BlueRuleStartsOnTurnElevenAndAnAllCostCardSpendsEverything()
     {
         BattleManager b = Battle(1, "4,4,4,4,4");
         HeroTurn(b);
@@ -505,6 +505,34 @@ public class BattleTests
         Assert.Equal(m.maxHP, m.currHP);
         m.Damaged(4);
         Assert.Equal(m.maxHP - 2, m.currHP);
+    }
+
+    [Fact]
+    public void SavedStateIsReadBackAndANewSaveHasItsStartValues()
+    {
+        BattleManager b = Battle(1);
+        Singleton s = Singleton.Instance;
+        Assert.Equal(new[] { 2, 2, 2, 2, 2, 2, 2, 2 }, s.savCountCards);
+        Assert.Equal(Enumerable.Repeat(-1, 14), s.savEquipRelic);
+        Assert.Equal(1, s.maxStage);
+        s.cntJem = 7;
+        s.cntTear = 3;
+        s.savItem[2] = 4;
+        s.savCountCards[1] = 0;
+        s.cntRelcHP = 10;
+        TokenManager.cntToken = 2;
+        s.SaveData();
+
+        Screens.Load("battle", 1);
+        s = Singleton.Instance;
+        Assert.Equal(7, s.cntJem);
+        Assert.Equal(3, s.cntTear);
+        Assert.Equal(4, s.savItem[2]);
+        Assert.Equal(0, s.savCountCards[1]);
+        Assert.Equal(2, TokenManager.cntToken);
+        Assert.Equal(new[] { 0, 0, 1, 1, 2, 2, 3, 3, 7, 7 }, DeckManager.currDeck);
+        HeroTurn(Singleton.Instance.mngBattle);
+        Assert.Equal(80, StateCharacter.maxHp);
     }
 
     [Fact]
