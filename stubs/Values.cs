@@ -74,7 +74,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { prefs[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out string v) ? v : defaultValue;
         public static void SetString(string key, string value) { prefs[key] = value; }
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteAll() { prefs.Clear(); }
         public static IEnumerable<string> Lines() => prefs.OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => p.Key + "=" + p.Value);
 
