@@ -24,6 +24,7 @@ public class ControlDeck : MonoBehaviour
             StopCoroutine("SetCard");
             O.FF(Singleton.Instance.mngDeck.objCursor);
             if (isOnSlot) EquipCard();
+            isOnSlot = false;
             // Deck and card counts are saved on every release, even when nothing changed.
             Singleton.Instance.SaveDecksNCards();
         }

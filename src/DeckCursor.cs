@@ -14,11 +14,4 @@ public class DeckCursor : MonoBehaviour
     {
         if (collision.transform == Singleton.Instance.mngDeck.trnDeck) ControlDeck.isOnSlot = false;
     }
-
-    // ControlDeck hides the cursor before it reads isOnSlot, so a hidden cursor's flag is cleared
-    // when it is shown for the next drag.
-    void OnEnable()
-    {
-        ControlDeck.isOnSlot = false;
-    }
 }

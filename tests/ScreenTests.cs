@@ -30,6 +30,11 @@ public class ScreenTests
         Assert.Equal("1", PlayerPrefs.GetString("Deck"));
         Assert.False(Go("Deck/Cursor").activeSelf);
 
+        // A tap right after a drop (press and release in one frame) adds nothing.
+        Cmd("press Deck/Page/2");
+        Cmd("release Deck/Page/2");
+        Assert.Equal(new[] { 1 }, DeckManager.currDeck);
+
         // Released away from the deck: nothing is added.
         Cmd("press Deck/Page/1");
         Engine.Frame();
