@@ -41,13 +41,13 @@ public static class Program
         switch (c[0])
         {
             case "wait": Engine.Run(F(c[1])); break;
-            case "click": Find(c[1]).SendMessage("OnClick"); break;
-            case "press": Find(c[1]).SendMessage("OnPress", true); break;
-            case "release": Find(c[1]).SendMessage("OnPress", false); break;
-            case "drag": Find(c[1]).SendMessage("OnDrag", new Vector2(F(c[2]), F(c[3]))); break;
+            case "click": Touch(c[1]).SendMessage("OnClick"); break;
+            case "press": Touch(c[1]).SendMessage("OnPress", true); break;
+            case "release": Touch(c[1]).SendMessage("OnPress", false); break;
+            case "drag": Touch(c[1]).SendMessage("OnDrag", new Vector2(F(c[2]), F(c[3]))); break;
             case "enter":
-                Find(c[1]).SendMessage("OnTriggerEnter2D", Find(c[2]).GetComponent<Collider2D>());
-                Find(c[1]).SendMessage("OnTriggerStay2D", Find(c[2]).GetComponent<Collider2D>());
+                Touch(c[1]).SendMessage("OnTriggerEnter2D", Touch(c[2]).GetComponent<Collider2D>());
+                Touch(c[1]).SendMessage("OnTriggerStay2D", Touch(c[2]).GetComponent<Collider2D>());
                 break;
             case "exit": Find(c[1]).SendMessage("OnTriggerExit2D", Find(c[2]).GetComponent<Collider2D>()); break;
             case "call": Call(Find(c[1]), c[2], c.Skip(3).ToArray()); break;
@@ -60,6 +60,15 @@ public static class Program
     private static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
     private static GameObject Find(string path) => GameObject.Find(path) ?? throw new ArgumentException("no object " + path);
+
+    /// <summary>An object input can reach, as NGUI and the physics would: shown, and its collider on when it has one.</summary>
+    private static GameObject Touch(string path)
+    {
+        GameObject go = Find(path);
+        Collider2D collider = go.GetComponent<Collider2D>();
+        if (!go.activeInHierarchy || collider != null && !collider.enabled) throw new ArgumentException(path + " is hidden or its collider is off");
+        return go;
+    }
 
     /// <summary>Calls Component.Method with the arguments, or sets Component.field to the one value given.</summary>
     private static void Call(GameObject go, string member, string[] args)
@@ -75,7 +84,9 @@ public static class Program
         }
         MethodInfo method = target.GetType().GetMethods(all).First(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
         object[] values = method.GetParameters().Select((p, i) => Arg(args[i], p.ParameterType)).ToArray();
-        if (method.Invoke(target, values) is IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
+        object result = method.Invoke(target, values);
+        if (result is IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
+        else if (result != null) Console.WriteLine(result);
     }
 
     private static object Arg(string s, Type type)
@@ -91,6 +102,7 @@ public static class Program
         List<string> parts = new List<string> { path, go.activeInHierarchy ? "on" : go.activeSelf ? "on (parent off)" : "off" };
         if (go.GetComponent<UILabel>() is UILabel label) parts.Add("text=\"" + label.text + "\"");
         if (go.GetComponent<UI2DSprite>() is UI2DSprite sprite) parts.Add("sprite=" + (sprite.sprite2D?.name ?? "none") + (sprite.enabled ? "" : " (hidden)"));
+        if (go.GetComponent<UIWidget>() is UIWidget widget && !widget.color.Equals(Color.white)) parts.Add("color=" + widget.color);
         if (go.GetComponent<Animator>() is Animator animator) parts.Add("anim=" + animator.state);
         parts.Add("pos=" + t.localPosition);
         foreach (Component c in go.GetComponents<Component>().Where(c => c.GetType().Assembly.GetName().Name == "Game"))

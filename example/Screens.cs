@@ -180,7 +180,7 @@ public static class Screens
         b.trnBoss = MonsterGroup(groups, "Boss", 1);
         b.trnMonsters = b.trnMonsterSmall;
 
-        StateCharacter hero = Add<StateCharacter>(r, "Hero", typeof(AnimationCharacter), typeof(Animator), typeof(BoxCollider2D));
+        StateCharacter hero = Add<StateCharacter>(r, "Hero", typeof(AnimationCharacter), typeof(Animator), typeof(BoxCollider2D), typeof(CharacterStat));
         hero.tag = "Character";
         Image(hero.transform, "Image");
         b.trnCharacter = hero.transform;
@@ -209,7 +209,10 @@ public static class Screens
 
         b.objBattleUI = Off(Obj(r, "BattleUI"));
         Transform ui = b.objBattleUI.transform;
-        Button(ui, "EndTurn", b, "ClickEndTurnButton", typeof(ButtonSound), typeof(UI2DSprite), typeof(ButtonPress));
+        ButtonSound endTurn = Button(ui, "EndTurn", b, "ClickEndTurnButton", typeof(ButtonSound), typeof(UI2DSprite), typeof(ButtonPress)).GetComponent<ButtonSound>();
+        endTurn.sndClick = SoundManager.sfx.CardSlot2;
+        endTurn.sndPress = SoundManager.sfx.Text1;
+        endTurn.sndEnable = SoundManager.sfx.Transition1;
         Button(ui, "ViewCurr", b, "ClickDeckView");
         Button(ui, "ViewDeck", b, "ClickDeckView1");
         Button(ui, "ViewThrow", b, "ClickDeckView2");
@@ -243,7 +246,9 @@ public static class Screens
         b.txtMonsterScript.GetComponent<TweenScale>().enabled = false;
 
         b.trnViewCard = Off(Obj(r, "ViewCard")).transform;
-        Obj(b.trnViewCard, "Block", typeof(BoxCollider2D));
+        // Clicking beside the cards closes the view; its collider is off during a pick.
+        Obj(b.trnViewCard, "Block", typeof(BoxCollider2D), typeof(ButtonClick)).GetComponent<ButtonClick>()
+            .GameObject.Add(new ButtonClick.Data { target = b.trnViewCard.gameObject, onoff = false, state = false });
         Transform views = Obj(b.trnViewCard, "Cards").transform;
         for (int i = 0; i < 20; i++)
             Off(Card(views, i.ToString(), typeof(StateCard), typeof(ButtonClick))).GetComponent<ButtonClick>().Component.Add(new EventDelegate(b, "ClickViewCard"));
@@ -254,7 +259,10 @@ public static class Screens
         b.btnNormal = Off(Obj(r, "Normal")).transform;
         Obj(b.btnNormal, "Lobby");
         Obj(b.btnNormal, "Retry");
-        Button(b.btnNormal, "Next", b, "PlayNextStage");
+        // Next hides its panel and the memory buttons before the next stage starts.
+        ButtonClick next = Button(b.btnNormal, "Next", b, "PlayNextStage");
+        foreach (GameObject shown in new[] { b.btnNormal.gameObject, b.objMemoryGeneral, b.objMemoryCore })
+            next.GameObject.Add(new ButtonClick.Data { target = shown, onoff = false, state = false });
 
         b.scnLobby = Off(Obj(r, "Lobby")).transform;
         for (int i = 0; i < 7; i++) Obj(b.scnLobby, i.ToString());

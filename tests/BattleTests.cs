@@ -248,31 +248,28 @@ public class BattleTests
     [Fact]
     public void DyingShowsTheDeadUiAndGemsOrAnAdRevive()
     {
-        BattleManager b = Battle(1);
-        HeroTurn(b);
-        StateCharacter.currHP = 1;
-        foreach (StateMonster m in Alive(b)) m.nowPattern = 0;
-        Cmd("click Battle/BattleUI/EndTurn");
-        Until(() => b.objDeadUI.activeSelf, 3);
-
-        Singleton.Instance.cntJem = 4;
-        Cmd("click Battle/Dead/Revive/jem");
-        Assert.True(Singleton.Instance.winPrice.activeSelf);
-        Assert.True(b.objDeadUI.activeSelf);
-
-        Singleton.Instance.cntJem = 7;
-        Cmd("click Battle/Dead/Revive/jem");
-        Assert.Equal(2, Singleton.Instance.cntJem);
-        Assert.Equal("2", Singleton.Instance.txtJem.text);
-        Assert.Equal(StateCharacter.maxHp, StateCharacter.currHP);
-        Assert.False(b.objDeadUI.activeSelf);
-        Assert.True(b.btnRebirth1.activeSelf);
-
-        StateCharacter.currHP = 0;
-        O.N(b.objDeadUI);
-        Cmd("click Battle/Dead/Revive/ad");
-        Assert.Equal(StateCharacter.maxHp, StateCharacter.currHP);
-        Assert.False(b.objDeadUI.activeSelf);
+        foreach (string pay in new[] { "jem", "ad" })
+        {
+            BattleManager b = Battle(1);
+            HeroTurn(b);
+            StateCharacter.currHP = 1;
+            foreach (StateMonster m in Alive(b)) m.nowPattern = 0;
+            Cmd("click Battle/BattleUI/EndTurn");
+            Until(() => b.objDeadUI.activeSelf, 3);
+            if (pay == "jem")
+            {
+                Singleton.Instance.cntJem = 4;
+                Cmd("click Battle/Dead/Revive/jem");
+                Assert.True(Singleton.Instance.winPrice.activeSelf);
+                Assert.True(b.objDeadUI.activeSelf);
+                Singleton.Instance.cntJem = 7;
+            }
+            Cmd("click Battle/Dead/Revive/" + pay);
+            if (pay == "jem") Assert.Equal("2", Singleton.Instance.txtJem.text);
+            Assert.Equal(StateCharacter.maxHp, StateCharacter.currHP);
+            Assert.False(b.objDeadUI.activeSelf);
+            Assert.True(b.btnRebirth1.activeSelf);
+        }
     }
 
     [Fact]
@@ -290,15 +287,20 @@ public class BattleTests
     }
 
     [Fact]
-    public void NextStageSpendsATokenAndNoTokenDoesNothing()
+    public void NextStageSpendsATokenAndHidesItsPanelAndNoTokenDoesNothing()
     {
         BattleManager b = Battle(1);
+        Clear(b, 2);
+        Assert.True(b.objMemoryGeneral.activeSelf);
         Assert.Equal(5, TokenManager.cntToken);
         Cmd("click Battle/Normal/Next");
         Assert.Equal(4, TokenManager.cntToken);
         Assert.Equal(2, Singleton.Instance.currStage);
         Assert.Equal("기억의 조각 2", b.objSelect.transform.GetChild(3).GetComponent<UILabel>().text);
+        Assert.False(b.btnNormal.gameObject.activeSelf);
+        Assert.False(b.objMemoryGeneral.activeSelf);
 
+        Clear(b, 2);
         TokenManager.cntToken = 0;
         Cmd("click Battle/Normal/Next");
         Assert.Equal(2, Singleton.Instance.currStage);
@@ -324,6 +326,8 @@ public class BattleTests
         Assert.Equal(3, burned.numCard);
         Assert.True(burned.transform.GetChild(4).GetComponent<UI2DSprite>().enabled);
         Assert.Equal("난사", burned.transform.GetChild(2).GetComponent<UILabel>().text);
+        Cmd("click Battle/ViewCard/Block");
+        Assert.False(b.trnViewCard.gameObject.activeSelf);
 
         StateCharacter.isViewSort = false;
         Cmd("click Battle/BattleUI/ViewCurr");

@@ -56,8 +56,10 @@ public class ScreenTests
     {
         Screen("deck");
         Singleton.Instance.savCountCards[4] = 0;
-        DragToDeck("4");
+        Cmd("press Deck/Page/4");
+        Engine.Frame();
         Assert.False(Go("Deck/Cursor").activeSelf);
+        Cmd("release Deck/Page/4");
         Assert.Empty(DeckManager.currDeck);
 
         DeckManager.currDeck.AddRange(Enumerable.Repeat(0, 20));
@@ -220,11 +222,11 @@ public class ScreenTests
     }
 
     [Fact]
-    public void CharacterStatInstanceIsFoundOnlyWhenOneIsActive()
+    public void CharacterStatInstanceIsTheHerosAndFoundOnlyWhenOneIsActive()
     {
         Screen("deck");
         Assert.Contains("There's no active StatusClass Object", Sounds(() => Assert.Null(CharacterStat.Instance)));
-        CharacterStat stat = Screens.Obj(GameObject.Find("Deck").transform, "Stat", typeof(CharacterStat)).GetComponent<CharacterStat>();
-        Assert.Same(stat, CharacterStat.Instance);
+        Battle(1);
+        Assert.Same(Go("Battle/Hero").GetComponent<CharacterStat>(), CharacterStat.Instance);
     }
 }
