@@ -46,8 +46,10 @@ public static class Program
             case "release": Touch(c[1]).SendMessage("OnPress", false); break;
             case "drag": Touch(c[1]).SendMessage("OnDrag", new Vector2(F(c[2]), F(c[3]))); break;
             case "enter":
-                Touch(c[1]).SendMessage("OnTriggerEnter2D", Touch(c[2]).GetComponent<Collider2D>());
-                Touch(c[1]).SendMessage("OnTriggerStay2D", Touch(c[2]).GetComponent<Collider2D>());
+                GameObject trigger = Touch(c[1]);
+                Collider2D met = Touch(c[2]).GetComponent<Collider2D>();
+                trigger.SendMessage("OnTriggerEnter2D", met);
+                trigger.SendMessage("OnTriggerStay2D", met);
                 break;
             case "exit": Find(c[1]).SendMessage("OnTriggerExit2D", Find(c[2]).GetComponent<Collider2D>()); break;
             case "call": Call(Find(c[1]), c[2], c.Skip(3).ToArray()); break;
