@@ -1126,15 +1126,14 @@ public class BattleManager : MonoBehaviour {
         // unchanged.
         if (Singleton.Instance.currStage == Singleton.Instance.maxStage) {
             // On the final stage all three unique-quest counters are raised, and the epilogue
-            // button replaces the normal one. MaxStage is saved before the increment here but
-            // after it in the other branch, so the two paths store values one apart.
+            // button replaces the normal one.
             if (Singleton.Instance.currStage == 35) {
                 // 질 게임 끝
                 PlayerPrefs.SetInt("Qunique" + 2, PlayerPrefs.GetInt("Qunique" + 2) + 1);
                 PlayerPrefs.SetInt("Qunique" + 1, PlayerPrefs.GetInt("Qunique" + 1) + 1);
                 PlayerPrefs.SetInt("Qunique" + 3, PlayerPrefs.GetInt("Qunique" + 3) + 1);
-                PlayerPrefs.SetInt("MaxStage", Singleton.Instance.maxStage);
                 Singleton.Instance.maxStage += 1;
+                PlayerPrefs.SetInt("MaxStage", Singleton.Instance.maxStage);
                 O.FF(btnNormal);
                 O.N(btnEpilogue);
                 O.N(objWinUI);

@@ -58,7 +58,7 @@ public class ButtonClick : MonoBehaviour
             if (a.target != null)
             {
                 if (a.onoff)
-                    NGUITools.SetActive(a.target, !a.target.activeInHierarchy);
+                    NGUITools.SetActive(a.target, !a.target.activeSelf);
                 else
                     NGUITools.SetActive(a.target, a.state);
             }

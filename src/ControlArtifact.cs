@@ -23,6 +23,7 @@ public class ControlArtifact : MonoBehaviour
             // isOnSlot is shared by all relics and cleared after each release.
             if (isOnSlot) EquipRelics();
             isOnSlot = false;
+            isOnCursor = false;
             O.FF(Singleton.Instance.mngAngel.objArtifactInfo);
             O.FF(Singleton.Instance.mngAngel.objCursor);
             GetComponent<UIDragScrollView>().enabled = true;
@@ -41,12 +42,20 @@ public class ControlArtifact : MonoBehaviour
         ArtifactCursor._slot.GetComponent<UI2DSprite>().sprite2D = ArtifactCursor._img.sprite2D;
 
         //장착정보저장
-        Singleton.Instance.savEquipRelic[AngelManager.Instance.numAngel * 2 + ArtifactCursor._slot.transform.GetSiblingIndex()] = ArtifactCursor._num;
+        int _idx = AngelManager.Instance.numAngel * 2 + ArtifactCursor._slot.transform.GetSiblingIndex();
+        // The relic that leaves the slot takes its bonus with it.
+        switch (Singleton.Instance.savEquipRelic[_idx])
+        {
+            case 22: Singleton.Instance.cntRelcAtk -= 10f; break;
+            case 23: Singleton.Instance.cntRelcDef -= 10f; break;
+            case 24: Singleton.Instance.cntRelcHP -= 10f; break;
+        }
+        Singleton.Instance.savEquipRelic[_idx] = ArtifactCursor._num;
 
         //아티팩트마다 처리해줘야하는것
         switch (ArtifactCursor._num)
         {
-            // These relics add stat bonuses when equipped; equipping again adds the bonus again.
+            // These relics add stat bonuses while equipped.
             case 22: Singleton.Instance.cntRelcAtk += 10f; break;//불가사리
             case 23: Singleton.Instance.cntRelcDef += 10f; break;//400만년된 수정
             case 24: Singleton.Instance.cntRelcHP += 10f; break;//5센트

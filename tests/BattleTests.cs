@@ -228,7 +228,7 @@ public class BattleTests
         Screens.Load("battle", 35);
         BattleManager b = Singleton.Instance.mngBattle;
         Clear(b, 1);
-        Assert.Equal(35, PlayerPrefs.GetInt("MaxStage"));
+        Assert.Equal(36, PlayerPrefs.GetInt("MaxStage"));
         Assert.Equal(36, Singleton.Instance.maxStage);
         Assert.True(b.btnEpilogue.gameObject.activeSelf);
         Assert.False(b.btnNormal.gameObject.activeSelf);

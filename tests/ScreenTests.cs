@@ -89,6 +89,17 @@ public class ScreenTests
         Assert.False(a.objCursor.activeSelf);
         Assert.False(ControlArtifact.isOnSlot);
 
+        // Another relic in its slot takes the bonus away, and 22 back gives it once.
+        foreach (string relic in new[] { "23", "22" })
+        {
+            Cmd("press Relic/List/" + relic);
+            Engine.Run(0.2f);
+            Cmd("enter Relic/Cursor Relic/Slots/0");
+            Cmd("release Relic/List/" + relic);
+        }
+        Assert.Equal(10f, Singleton.Instance.cntRelcAtk);
+        Assert.Equal(0f, Singleton.Instance.cntRelcDef);
+
         Cmd("press Relic/List/23");
         Engine.Run(0.2f);
         Cmd("enter Relic/Cursor Relic/Slots/Unlock");
