@@ -516,16 +516,15 @@ public class BattleManager : MonoBehaviour {
     /// 죽음 확인
     /// </summary>
     public void CheckMonster () {
-        // Despite the name, this counts monsters that are still active. The battle ends when none
-        // remain.
-        int _cntDeadMonster = 0;
+        // The battle ends when no active monster remains.
+        int _cntAliveMonster = 0;
         for (int i = 0; i < trnMonsters.childCount; i++) {
             if (trnMonsters.GetChild(i).gameObject.activeInHierarchy) {
-                _cntDeadMonster += 1;
+                _cntAliveMonster += 1;
             }
         }
-        Debug.Log(_cntDeadMonster);
-        if (_cntDeadMonster == 0) {
+        Debug.Log(_cntAliveMonster);
+        if (_cntAliveMonster == 0) {
             StartCoroutine("WaitDeadCheck");
         }
     }
@@ -1151,7 +1150,7 @@ public class BattleManager : MonoBehaviour {
                 {
                     PlayerPrefs.SetInt("Qunique" + 1, PlayerPrefs.GetInt("Qunique" + 1) + 1);
                     PlayerPrefs.SetInt("Qunique" + 3, PlayerPrefs.GetInt("Qunique" + 3) + 1);
-                    switch ((int)Singleton.Instance.currStage / 5)
+                    switch (Singleton.Instance.currStage / 5)
                     {
                         case 1:
                             txtMemory2.text = "친절의 천사 획득";
@@ -1172,7 +1171,7 @@ public class BattleManager : MonoBehaviour {
                             txtMemory2.text = "순결의 천사 획득";
                             break;
                     }
-                    Singleton.Instance.savCountAngel = ((int)Singleton.Instance.currStage / 5) + 1;
+                    Singleton.Instance.savCountAngel = (Singleton.Instance.currStage / 5) + 1;
                     PlayerPrefs.SetInt("AngelCount", Singleton.Instance.savCountAngel);
                     O.N(objMemoryCore);
                 } else {
